@@ -20,6 +20,7 @@ return 0;
 
 public static class Scene {
 
+	//**** the body-shot cash each kill adds to BodyCount ****//
 	public const int BodyShotCash = 2;
 
 	//**** the scene the scripts look up, by the names they use; panels start inactive ****//
