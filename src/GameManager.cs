@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		//**** when player gets hit i.e (when players helath becomes less than 1)  ****//
-		if (levelfailed == false && Playerhealth <= 1.5f) 
+		if (levelfailed == false && levelComplete == false && Playerhealth <= 1.5f) 
 			{
 				// GameObject.Find only sees active objects. While an end or pause panel is open,
 				// the rest of Update is skipped.
@@ -110,7 +110,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		//**** when level time gets over  ****//
-		if (levelfailed == false && gameTime <= 0.5f) 
+		if (levelfailed == false && levelComplete == false && gameTime <= 0.5f) 
 		{
 			if(GameObject.Find("Level-Failed")){return;}
 			else if(GameObject.Find("Level-Complete")){ return; }

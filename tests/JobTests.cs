@@ -46,6 +46,12 @@ public class JobTests {
 		Assert.False (GameObject.Find ("SoundController").GetComponent<AudioSource> ().isPlaying);
 		Assert.Equal (1, Printed ("sound: GameManager plays panel"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("levelLoaded_3"));
+
+		//**** dying in the second after the last kill, before the complete panel opens ****//
+		game = Scene.Lay (0, false);
+		Scene.Play (game, 6, 1, true);
+		Assert.Equal (100 + 6 * Scene.BodyShotCash + game.HeadShotCash, PlayerPrefs.GetInt ("Cash"));
+		Assert.False (game.LevelFailed.activeSelf);
 	}
 
 	[Fact]
@@ -57,6 +63,15 @@ public class JobTests {
 		Assert.Equal ("100", game.LevelCashTxt.text);
 		Assert.Equal (PlayerPrefs.GetInt ("Cash").ToString (), game.TotalCashTxt.text);
 		Assert.True (game.LevelComplete.activeSelf && game.SummaryPanel.activeSelf && !game.LevelFailed.activeSelf);
+
+		//**** the last kill with a second left: the clock runs out before the panel opens ****//
+		game = Scene.Lay (2, false);
+		do Engine.Step (0.1f); while (game.gameTime > 1f);
+		game.ZombCount = game.totalKillZombies;
+		game.HeadCount = game.headShot;
+		Scene.Play (game, 0, 0, false);
+		Assert.Equal (200 + game.HeadShotCash * 2, PlayerPrefs.GetInt ("Cash"));
+		Assert.False (game.LevelFailed.activeSelf);
 	}
 
 	[Fact]
