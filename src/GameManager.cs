@@ -57,8 +57,7 @@ public class GameManager : MonoBehaviour {
 		LevelSetAccess.SetLevels ();
 
 		//*********** random headshot points *******//
-		int randomheadShot = Random.Range (5, 10);
-		HeadShotCash = randomheadShot;
+		HeadShotCash = Random.Range (5, 10);
 
 		//*********** on-off panel after level begin *******//
 		Invoke ("Close_pop", 2.0f);
