@@ -129,12 +129,12 @@ public class GameManager : MonoBehaviour {
 			//*********** check how many headshots are needed for sucessfull completion *******//
 			if(HeadCount >= headShot){
 				//***** unlock the next level ******//
-				int num1 = PlayerPrefs.GetInt("levelNum");
+				int nextLevel = PlayerPrefs.GetInt("levelNum");
 				// Unlocks the next level's "levelLoaded_" key, e.g. levelNum 2 sets
 				// "levelLoaded_3" to 1.
-				num1++;
-				Debug.Log ("Current Level:" + num1);
-				PlayerPrefs.SetInt ("levelLoaded_"+ num1, 1);
+				nextLevel++;
+				Debug.Log ("Current Level:" + nextLevel);
+				PlayerPrefs.SetInt ("levelLoaded_"+ nextLevel, 1);
 				GameComplete();
 			}
 			else{
