@@ -195,8 +195,7 @@ public class GameManager : MonoBehaviour {
 	//**** level complete condition ****//
 	public void GameComplete()
 	{
-		// Success also adds the level bonus. On level 0 with the figures above, that is 100 + 17 =
-		// 117.
+		// Success also adds the level bonus.
 		TotalCash = levelCash + BodyCount + (HeadShotCash * HeadCount);
 		TotalHeadShotCash = HeadShotCash * HeadCount;
 		Debug.Log ("Total Cash: " + TotalCash + "TotalHeadShotCash " + TotalHeadShotCash);
